@@ -1,0 +1,120 @@
+using UnityEngine;
+
+namespace Welnolor.Stars
+{
+    public class RG1 : RailGun
+    {
+        public RG1(Spaceship ship) : base()
+        {
+            Hname = "机炮 MK1";
+            icon = LoadIcon("RG1_Icon");
+            if (ship is Player) turret = Player.current.turret;
+            else turret = ship.turret;
+            turretImg = LoadTurretImg("RG1_Turret");
+            sound = LoadAudio("Biu");
+            ammo = LoadAmmo("RG1");
+            speed = 0.2f;
+            cost = 2;
+            rotateSpeed = 270f;
+            Ammo a = ammo.GetComponent<Ammo>();
+            range = a.lifeTime * a.speed;
+            clip = 20;
+            clipSize = 20;
+            reloadSpeed = 3;
+            OnInit();
+        }
+    }
+
+    public class RG2 : RailGun
+    {
+        public RG2(Spaceship ship) : base()
+        {
+            Hname = "机炮 MK2";
+            icon = LoadIcon("RG2_Icon");
+            if (ship is Player) turret = Player.current.turret;
+            else turret = ship.turret;
+            turretImg = LoadTurretImg("RG1_Turret");
+            sound = LoadAudio("Biu");
+            ammo = LoadAmmo("RG2");
+            speed = 0.15f;
+            cost = 3;
+            rotateSpeed = 280f;
+            Ammo a = ammo.GetComponent<Ammo>();
+            range = a.lifeTime * a.speed;
+            clip = 25;
+            clipSize = 25;
+            reloadSpeed = 2.85f;
+            OnInit();
+        }
+    }
+
+
+
+    /// <summary>
+    /// Fires from a clip without paying per shot. The energy is paid up front when the clip is
+    /// refilled.
+    /// </summary>
+    public class RailGun : Weapon, IReloadable
+    {
+        public float clip = 0;
+        public float clipSize = 0;
+        public float reloadSpeed = 0;
+        private float unusedClip = 0;
+        public bool isReloading = false;
+
+        public bool GetReloading()
+        {
+            return isReloading;
+        }
+
+        public void OnReload(float amount)
+        {
+            if (!isReloading) return;
+            // The first reload call zeroes the cooldown, and a later call ends the reload, so
+            // finishing takes two calls.
+            if (coolDown > 0) coolDown = 0;
+            else isReloading = false;
+        }
+
+        public override void OnUse()
+        {
+            if (isReloading) return;
+            if (coolDown <= 0)
+            {
+                if (clip > 0)
+                {
+                    turret.CreateAmmo(ammo);
+                    clip--;
+                    coolDown = speed;
+                }
+                else
+                {
+                    isReloading = true;
+                    coolDown = reloadSpeed;
+
+                    // The refill is capped by the energy left. For example, 50 energy at a cost of
+                    // 3 gives floor(16.6) = 16 rounds instead of 25.
+                    clip = spaceship.GetEnergy() / cost >= clipSize ? clipSize : Mathf.Floor(spaceship.GetEnergy() / cost);
+                    // The unfilled slots are kept so GetState measures against the partial clip.
+                    // For example, 25 - 16 = 9.
+                    if (!(spaceship.GetEnergy() / cost >= clipSize)) unusedClip = clipSize - Mathf.Floor(spaceship.GetEnergy() / cost);
+
+                    // Pays for exactly the rounds loaded, then hands reload timing to the ship's
+                    // coroutine.
+                    spaceship.SetEnergy(spaceship.GetEnergy() - clip * cost);
+                    spaceship.StartCoroutine(spaceship.ReloadItem(this));
+
+                }
+            }
+            else coolDown -= Time.deltaTime;
+        }
+
+        public override float GetState()
+        {
+            // While reloading this shows the elapsed fraction of reloadSpeed. Otherwise it shows
+            // the rounds left out of the rounds actually loaded.
+            if (isReloading) return (reloadSpeed - coolDown) / reloadSpeed;
+            else return clip / (clipSize - unusedClip);
+        }
+    }
+}
