@@ -95,7 +95,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame of 0.02 s: a pending scene load, Start, the fixed step, Update, then the
-        /// destructions asked for.
+        /// destructions asked for. A coroutine resumes after the Update or fixed step it waits for.
         /// </summary>
         public static void Frame()
         {
@@ -114,14 +114,7 @@ namespace UnityEngine
             time += 0.02 * timeScale;
             realtime += 0.02;
 
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (!b.started && b.awoken && b.enabled && Live(b))
-                {
-                    b.started = true;
-                    if (Send(b, "Start") is IEnumerator routine) StartCoroutine(b, routine);
-                }
-            }
+            StartPending();
             if (timeScale > 0)
             {
                 fixedPass++;
@@ -130,6 +123,7 @@ namespace UnityEngine
                 Resume(true);
             }
             updatePass++;
+            StartPending();
             Broadcast("Update");
             Resume(false);
 
@@ -168,6 +162,22 @@ namespace UnityEngine
                 if (Live(b)) Awake(b);
             }
             SceneLoaded?.Invoke(name);
+        }
+
+        /// <summary>
+        /// Start for every enabled script on an active object that has not started: at the frame's
+        /// beginning, and again before Update for what the fixed step made.
+        /// </summary>
+        static void StartPending()
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                if (!b.started && b.awoken && b.enabled && Live(b))
+                {
+                    b.started = true;
+                    if (Send(b, "Start") is IEnumerator routine) StartCoroutine(b, routine);
+                }
+            }
         }
 
         static bool Live(MonoBehaviour b) => !b.destroyed && !b.gameObject.IsAsset && b.gameObject.activeInHierarchy;

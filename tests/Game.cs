@@ -1,0 +1,62 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Welnolor.Stars.Example;
+
+namespace Welnolor.Stars.Tests
+{
+    /// <summary>
+    /// Starts each test afresh on the example's scenes, the way the game starts, and touches as a
+    /// player would.
+    /// </summary>
+    static class Game
+    {
+        public static void Load(string scene, int seed = 1)
+        {
+            Engine.Reset();
+            Global.nextScene = null;
+            Global.weaponCode = -1;
+            Global.weapons = null;
+            Global.equipments = null;
+            Global.hp = -1;
+            Global.energy = -1;
+            Global.money = 0;
+            Global.change = null;
+            Random.InitState(seed);
+            Engine.NameLayer(8, "Player");
+            Engine.NameLayer(9, "Main");
+            Scenes.Register();
+            SceneManager.LoadScene(scene);
+            Engine.Frame();
+        }
+
+        /// <summary>
+        /// Stage1 with the player's entry over.
+        /// </summary>
+        public static Player Stage(int seed = 1)
+        {
+            Load("Stage1", seed);
+            Engine.Run(2.5f);
+            return Player.current;
+        }
+
+        public static void Tap(string name, int index = 0) => Tap(Program.Find(name, index));
+
+        public static void Tap(GameObject touched)
+        {
+            Program.Hold(touched);
+            Program.Release(touched);
+        }
+
+        public static GameObject DummyPrefab => MapManager.current.combatSites[0].GetComponent<CombatSite>().enemies[0].prefab;
+
+        /// <summary>
+        /// A Dummy put in place, as a stage's spawner would.
+        /// </summary>
+        public static Dummy Spawn(GameObject prefab, Vector3 at, bool still = true)
+        {
+            Dummy d = Object.Instantiate(prefab, at, Quaternion.identity).GetComponent<Dummy>();
+            d.canMove = !still;
+            return d;
+        }
+    }
+}
