@@ -46,7 +46,7 @@ namespace Welnolor.Stars
 
     /// <summary>
     /// This works like Laser: one energy-paid shot, then it waits as reloading until OnReload
-    /// clears the cooldown.
+    /// has counted the cooldown down.
     /// </summary>
     public class BombLauncher : Weapon, IReloadable
     {
@@ -59,9 +59,9 @@ namespace Welnolor.Stars
 
         public void OnReload(float amount)
         {
-            // Ignores calls while not reloading. The amount parameter plays no part.
+            // Ignores calls while not reloading, and otherwise counts the cooldown down by amount.
             if (!isReloading) return;
-            coolDown = 0;
+            coolDown -= amount;
             if (coolDown <= 0) isReloading = false;
         }
 

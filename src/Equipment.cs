@@ -65,7 +65,7 @@ namespace Welnolor.Stars {
         }
 
         public void OnReload(float amount) {
-            coolDown = 0;
+            coolDown -= amount;
             if (coolDown <= 0) {
                 isReloading = false;
             }

@@ -70,10 +70,9 @@ namespace Welnolor.Stars
         public void OnReload(float amount)
         {
             if (!isReloading) return;
-            // The first reload call zeroes the cooldown, and a later call ends the reload, so
-            // finishing takes two calls.
-            if (coolDown > 0) coolDown = 0;
-            else isReloading = false;
+            // Counts the cooldown down by the amount fed; the reload ends when it reaches zero.
+            coolDown -= amount;
+            if (coolDown <= 0) isReloading = false;
         }
 
         public override void OnUse()
@@ -99,10 +98,9 @@ namespace Welnolor.Stars
                     // For example, 25 - 16 = 9.
                     if (!(spaceship.GetEnergy() / cost >= clipSize)) unusedClip = clipSize - Mathf.Floor(spaceship.GetEnergy() / cost);
 
-                    // Pays for exactly the rounds loaded, then hands reload timing to the ship's
-                    // coroutine.
+                    // Pays for exactly the rounds loaded. The ship's shoot loop feeds the reload
+                    // time, as it does for the other weapons.
                     spaceship.SetEnergy(spaceship.GetEnergy() - clip * cost);
-                    spaceship.StartCoroutine(spaceship.ReloadItem(this));
 
                 }
             }

@@ -38,7 +38,8 @@ namespace Welnolor.Stars
         }
     }
     /// <summary>
-    /// Fires one shot when energy allows and marks itself reloading until OnReload is called.
+    /// Fires one shot when energy allows and marks itself reloading until OnReload has counted the
+    /// cooldown down.
     /// </summary>
     public class Laser : Weapon, IReloadable
     {
@@ -51,9 +52,9 @@ namespace Welnolor.Stars
 
         public void OnReload(float amount)
         {
-            // Any reload call clears the whole cooldown at once. The amount is not used.
+            // Each reload call counts the cooldown down by the amount fed.
             if (!isReloading) return;
-            coolDown = 0;
+            coolDown -= amount;
             if (coolDown <= 0) isReloading = false;
         }
 

@@ -28,11 +28,11 @@ namespace Welnolor.Stars
         }
 
         /// <summary>
-        /// Returns a constant, not the energy field.
+        /// Returns the ship's energy.
         /// </summary>
         public float GetEnergy()
         {
-            return 7088;
+            return energy;
         }
 
         public virtual float GetPercentEnergy()
