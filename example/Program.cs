@@ -158,13 +158,11 @@ namespace Welnolor.Stars.Example
         static string Hud(Player p)
         {
             GameObject hud = MainUI.current.transform.Find("UI").gameObject;
-            Animation warp = WarpButton.current.GetComponent<Animation>();
-            GameObject interact = InteractionButton.current.gameObject;
             PlayerBars bars = hud.transform.Find("PlayerBars").GetComponent<PlayerBars>();
             return (hud.activeSelf ? MainUI.GetAnimation().IsPlaying("Canva_FadeIn") ? "shown" : "hidden" : "off")
-                + ", warp button " + (warp.IsPlaying("WarpBtn_FadeOut") ? "hidden" : "shown")
+                + ", warp button " + (WarpButton.current.GetComponent<Animation>().IsPlaying("WarpBtn_FadeOut") ? "faded out" : "shown")
                 + ", warp list " + (WarpList.current.GetComponent<Animation>().IsPlaying("WarpList_Show") ? "open" : "closed")
-                + ", interact " + (interact.activeSelf && interact.GetComponent<Animation>().IsPlaying("InteractionBtn_Show") ? "shown" : "hidden")
+                + ", interact " + (InteractionButton.current.img.gameObject.activeInHierarchy ? "shown" : "hidden")
                 + (p.isEditingEquipment ? ", editing equipment" : "")
                 + $", bars hp {bars.hpBar.GetValue():0.00} shelter {bars.shelterBar.GetValue():0.00} energy {bars.energyBar.GetValue():0.00}"
                 + ", money " + MoneyText.current.shown

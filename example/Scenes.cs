@@ -219,6 +219,7 @@ namespace Welnolor.Stars.Example
             CoreSite core = Trigger(coreSite, 12).AddComponent<CoreSite>();
             core.hname = "Core";
             core.core = Make("Core", coreSite, typeof(SpriteRenderer));
+            core.core.transform.localPosition = new Vector3(0, 15, 0);
             core.core.layer = 9;
             core.core.tag = "Shootable";
             core.core.AddComponent<CircleCollider2D>().radius = 2;
@@ -230,8 +231,8 @@ namespace Welnolor.Stars.Example
             heart.destoryImg = Art("Core_Wreck");
             core.enemies = new List<EnemySpawnInfo>
             {
-                new EnemySpawnInfo { prefab = largeDummy, count = 1, location = new Vector2(0, 12) },
-                new EnemySpawnInfo { prefab = dummy, count = 1, location = new Vector2(5, 6) }
+                new EnemySpawnInfo { prefab = largeDummy, count = 1, location = new Vector2(0, -12) },
+                new EnemySpawnInfo { prefab = dummy, count = 1, location = new Vector2(6, -8) }
             };
             core.time = 4;
             core.limit = 4;

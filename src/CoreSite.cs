@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Welnolor.Stars {
     /// <summary>
     /// Combat site built around a core. Waves keep coming while the core has hp, and the site
-    /// finishes once the core's hp falls below 0.
+    /// finishes once the core's hp reaches 0.
     /// </summary>
     public class CoreSite : CombatSite {
         /// <summary>
@@ -27,7 +27,7 @@ namespace Welnolor.Stars {
         protected override void Update() {
             if (finished)
                 return;
-            if(coreItem.hp < 0) {
+            if(coreItem.hp <= 0) {
                 finished = true;
                 // Leftover enemies are set to 0 hp, and warping is unlocked without waiting for
                 // them to go.
@@ -54,11 +54,11 @@ namespace Welnolor.Stars {
         }
 
         private IEnumerator Spawn() {
-            // Checks every second. With 30 or more live enemies the wave is skipped and checked
+            // Checks every second. With limit or more live enemies the wave is skipped and checked
             // again a second later.
             while(coreItem.hp > 0) {
                 yield return new WaitForSeconds(1);
-                if(EnemyManager.GetEnemies().Count < 30) {
+                if(EnemyManager.GetEnemies().Count < limit) {
                     foreach (EnemySpawnInfo enemySpawnInfo in enemies) {
                         for (int i = 0; i < enemySpawnInfo.count; i++) {
                             Enemy e = Instantiate(enemySpawnInfo.prefab, transform.position + (Vector3)GetRandomPos(), Quaternion.identity).GetComponent<Enemy>();

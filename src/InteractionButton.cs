@@ -47,10 +47,11 @@ namespace Welnolor.Stars
             {
                 return;
             }
-            // The Hide animation plays, but the object and the image stay active.
+            // The Hide animation plays, then _Hide turns the object and the image off.
             isShowing = false;
             ani.Stop();
             ani.Play("InteractionBtn_Hide");
+            StartCoroutine(_Hide());
 
         }
 
