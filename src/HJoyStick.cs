@@ -20,6 +20,7 @@ namespace Welnolor.Stars
 
         private void Start()
         {
+            PauseManager.Register(this);
             // Example: a 210 wide background gives a radius of 100.
             _radius = (bg.rect.width - 10) / 2;
         }

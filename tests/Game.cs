@@ -39,6 +39,24 @@ namespace Welnolor.Stars.Tests
             return Player.current;
         }
 
+        /// <summary>
+        /// A small layout, built and loaded as a scene.
+        /// </summary>
+        public static void Layout(System.Action build)
+        {
+            Engine.Reset();
+            Engine.AddScene("Layout", build);
+            SceneManager.LoadScene("Layout");
+            Engine.Frame();
+        }
+
+        public static RectTransform Rect(string name, Transform parent)
+        {
+            GameObject g = new GameObject(name, typeof(RectTransform));
+            g.transform.SetParent(parent, false);
+            return (RectTransform)g.transform;
+        }
+
         public static void Tap(string name, int index = 0) => Tap(Program.Find(name, index));
 
         public static void Tap(GameObject touched)
