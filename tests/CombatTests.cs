@@ -100,10 +100,7 @@ namespace Welnolor.Stars.Tests
             front.shelter = 20;
             front.shelterRegainTime = 1000;
             Game.Tap("Weapon");
-            GameObject shoot = Program.Find("Shoot");
-            Program.Hold(shoot);
-            Engine.Frame();
-            Program.Release(shoot);
+            Game.ShootOnce();
             Assert.InRange(p.energy, 260, 261);
             Engine.Run(1);
             Assert.Equal(0, front.shelter);
@@ -121,16 +118,13 @@ namespace Welnolor.Stars.Tests
             Dummy hit = Game.Spawn(Game.DummyPrefab, new Vector3(0, 12, 0));
             Dummy beside = Game.Spawn(Game.DummyPrefab, new Vector3(2.5f, 13, 0));
             Dummy away = Game.Spawn(Game.DummyPrefab, new Vector3(0, 25, 0));
-            GameObject shoot = Program.Find("Shoot");
-            Program.Hold(shoot);
-            Engine.Frame();
-            Program.Release(shoot);
+            Game.ShootOnce();
             Assert.InRange(p.energy, 270, 271);
             Engine.Run(1.5f);
             Assert.Equal(new[] { 90f, 90f, 100f }, new[] { hit.hp, beside.hp, away.hp });
 
             p.energy = 10;
-            Program.Hold(shoot);
+            Program.Hold(Program.Find("Shoot"));
             Engine.Run(0.2f);
             Assert.Equal(1, Engine.SceneObjects.Count(g => g.name == "Bomber1(Clone)"));
             Assert.Equal("能量不足", Global.toastManager.transform.GetChild(0).GetComponent<Toast>().text.text);

@@ -65,6 +65,17 @@ namespace Welnolor.Stars.Tests
             Program.Release(touched);
         }
 
+        /// <summary>
+        /// Presses Shoot for one frame.
+        /// </summary>
+        public static void ShootOnce()
+        {
+            GameObject shoot = Program.Find("Shoot");
+            Program.Hold(shoot);
+            Engine.Frame();
+            Program.Release(shoot);
+        }
+
         public static GameObject DummyPrefab => MapManager.current.combatSites[0].GetComponent<CombatSite>().enemies[0].prefab;
 
         /// <summary>

@@ -17,10 +17,7 @@ namespace Welnolor.Stars.Tests
             Player p = Game.Stage();
             Dummy d = Game.Spawn(Game.DummyPrefab, new Vector3(0, 45, 0), false);
             Engine.Run(1.2f);
-            GameObject shoot = Program.Find("Shoot");
-            Program.Hold(shoot);
-            Engine.Frame();
-            Program.Release(shoot);
+            Game.ShootOnce();
             Engine.Run(0.2f);
             Ammo shot = Engine.SceneObjects.Single(g => g.name == "RG1(Clone)").GetComponent<Ammo>();
             Game.Tap("Pause");
