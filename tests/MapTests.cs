@@ -197,9 +197,10 @@ namespace Welnolor.Stars.Tests
             Assert.True(p.transform.eulerAngles.z < 2 || p.transform.eulerAngles.z > 358);
             Engine.Run(1);
             Assert.False(p.gameObject.activeSelf);
-            Engine.Run(3);
+            float energy = p.energy;
+            for (int i = 0; i < 200 && SceneManager.GetActiveScene().name != "Stage2"; i++) Engine.Frame();
             Assert.Equal("Stage2", SceneManager.GetActiveScene().name);
-            Assert.Equal(321, Player.current.hp);
+            Assert.Equal(new[] { 321, energy }, new[] { Player.current.hp, Player.current.energy });
             Assert.Same(laser, Player.current.turret.GetWeapon());
         }
 
