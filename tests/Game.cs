@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Welnolor.Stars.Example;
@@ -74,6 +76,15 @@ namespace Welnolor.Stars.Tests
             Program.Hold(shoot);
             Engine.Frame();
             Program.Release(shoot);
+        }
+
+        /// <summary>
+        /// The site behind each warp pad, in the list's order.
+        /// </summary>
+        public static IEnumerable<Site> PadSites()
+        {
+            Transform pads = WarpList.current.container.transform;
+            return Enumerable.Range(0, pads.childCount).Select(i => pads.GetChild(i).GetComponent<WarpPad>().GetSite());
         }
 
         public static GameObject DummyPrefab => MapManager.current.combatSites[0].GetComponent<CombatSite>().enemies[0].prefab;

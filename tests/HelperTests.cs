@@ -170,8 +170,7 @@ namespace Welnolor.Stars.Tests
             map.RemoveSite(map.sites[0]);
             Engine.Run(0.1f);
             Assert.Equal(1, map.sites.Count(s => s == shops));
-            Transform pads = WarpList.current.container.transform;
-            Assert.Equal(map.sites, Enumerable.Range(0, pads.childCount).Select(i => pads.GetChild(i).GetComponent<WarpPad>().GetSite()));
+            Assert.Equal(map.sites, Game.PadSites());
         }
 
         [Fact]

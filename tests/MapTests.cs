@@ -53,8 +53,7 @@ namespace Welnolor.Stars.Tests
             Box box = All<Box>("Box(Clone)").Single();
             Assert.InRange(box.money, site.minMoney, site.maxMoney);
             Assert.DoesNotContain(site, map.sites);
-            Transform pads = WarpList.current.container.transform;
-            Assert.Equal(map.sites, Enumerable.Range(0, pads.childCount).Select(i => pads.GetChild(i).GetComponent<WarpPad>().GetSite()));
+            Assert.Equal(map.sites, Game.PadSites());
         }
 
         [Fact]

@@ -59,8 +59,7 @@ namespace Welnolor.Stars.Tests
             Vector3 a = map.sites[0].transform.position, b = map.sites[1].transform.position;
             Assert.True(Vector3.Distance(a, b) >= map.minDis);
             Assert.True(a.magnitude >= map.minDis && b.magnitude >= map.minDis);
-            Transform pads = WarpList.current.container.transform;
-            Assert.Equal(map.sites, Enumerable.Range(0, pads.childCount).Select(i => pads.GetChild(i).GetComponent<WarpPad>().GetSite()));
+            Assert.Equal(map.sites, Game.PadSites());
             Assert.Empty(Engine.Errors);
         }
 
