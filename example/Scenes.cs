@@ -76,7 +76,9 @@ namespace Welnolor.Stars.Example
             Make("Minimap Camera", null, typeof(Camera), typeof(MinimapCamera));
 
             GameObject ship = Make("Player", null);
-            ship.tag = "Player";
+            // Shots and blasts hurt only what is tagged Shootable, the player as much as its enemies;
+            // a "Player" tag is read only into ShipTurret's _isPlayer, which nothing uses.
+            ship.tag = "Shootable";
             ship.layer = 8;
             Player player = Ship<Player>(ship, 500, 200, 300, 1);
             Make("Mark", ship);
@@ -231,7 +233,7 @@ namespace Welnolor.Stars.Example
             heart.destoryImg = Art("Core_Wreck");
             core.enemies = new List<EnemySpawnInfo>
             {
-                new EnemySpawnInfo { prefab = largeDummy, count = 1, location = new Vector2(0, -12) },
+                new EnemySpawnInfo { prefab = largeDummy, count = 1, location = new Vector2(0, -40) },
                 new EnemySpawnInfo { prefab = dummy, count = 1, location = new Vector2(6, -8) }
             };
             core.time = 4;

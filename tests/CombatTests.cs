@@ -186,14 +186,10 @@ namespace Welnolor.Stars.Tests
             Assert.True(Vector3.Distance(d.transform.position, new Vector3(0, 20, 0)) < 2);
             Engine.Run(6);
             Assert.InRange(Vector3.Distance(d.transform.position, p.transform.position), 3.8f, 4.2f);
-            bool hitPlayer = false;
-            for (int i = 0; i < 100 && !hitPlayer; i++)
-            {
+            float shelter = p.GetShelter();
+            for (int i = 0; i < 100 && p.GetShelter() >= shelter; i++)
                 Engine.Frame();
-                hitPlayer = Engine.SceneObjects.Select(g => g.GetComponent<Ammo>()).Any(a => a && a.owner == d.gameObject
-                    && a.ani.IsPlaying("Ammo_Destory") && Vector3.Distance(a.transform.position, p.transform.position) < 1.5f);
-            }
-            Assert.True(hitPlayer);
+            Assert.True(p.GetShelter() < shelter);
 
             d.energy = 10;
             Engine.Frame();
@@ -213,7 +209,8 @@ namespace Welnolor.Stars.Tests
         [Fact]
         public void LargeDummyFiresFromEveryTurretAndSpawnsShips()
         {
-            Game.Stage();
+            Player p = Game.Stage();
+            p.hp = p.maxHp = 100000;
             GameObject prefab = MapManager.current.coreSite.GetComponent<CoreSite>().enemies[0].prefab;
             Large_Dummy l = Object.Instantiate(prefab, new Vector3(0, 12, 0), Quaternion.identity).GetComponent<Large_Dummy>();
             bool[] fired = new bool[5];
