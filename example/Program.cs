@@ -140,7 +140,7 @@ namespace Welnolor.Stars.Example
                     Equipment e = p.equipments[i];
                     Console.WriteLine($"equipment {i}: {e?.Hname} ({(e == null ? "" : e.GetReloading() ? "cooling " + e.GetState().ToString("0.00") : "ready")})");
                 }
-                Console.WriteLine($"money {Global.money}, enemies alive {EnemyManager.GetEnemies().Count}, target {EnemyInfoPanel.GetTarget()?.hname ?? "none"}");
+                Console.WriteLine($"money {Global.money}, enemies alive {EnemyManager.GetEnemies().Count}, target {(EnemyInfoPanel.GetTarget() ? EnemyInfoPanel.GetTarget().hname : "none")}");
                 List<Site> sites = MapManager.current.sites;
                 for (int i = 0; i < sites.Count; i++)
                 {

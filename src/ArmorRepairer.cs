@@ -7,6 +7,8 @@ namespace Welnolor.Stars {
         /// Adds quantity to the ship's hp, then starts the cooldown.
         /// </summary>
         public override void OnUse() {
+            if (isReloading || ship.energy < cost)
+                return;
             base.OnUse();
             ani.Play("AR_Effect");
             ship.hp += quantity;

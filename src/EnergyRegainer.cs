@@ -8,6 +8,8 @@ namespace Welnolor.Stars {
         /// Adds quantity to the ship's energy, then starts the cooldown.
         /// </summary>
         public override void OnUse() {
+            if (isReloading || ship.energy < cost)
+                return;
             base.OnUse();
             ani.Play("ER_Effect");
             ship.energy += quantity;

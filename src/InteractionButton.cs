@@ -35,6 +35,7 @@ namespace Welnolor.Stars
                 return;
             }
             isShowing = true;
+            StopAllCoroutines();
             ani.Stop();
             ani.Play("InteractionBtn_Show");
             img.gameObject.SetActive(true);

@@ -8,6 +8,8 @@ namespace Welnolor.Stars {
         /// Adds quantity to the ship's shield, then starts the cooldown.
         /// </summary>
         public override void OnUse() {
+            if (isReloading || ship.energy < cost)
+                return;
             base.OnUse();
             ani.Play("SG_Effect");
             ship.shelter += quantity;

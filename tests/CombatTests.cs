@@ -156,6 +156,10 @@ namespace Welnolor.Stars.Tests
             Assert.True(p.equipments[0].GetReloading());
             Engine.Run(0.2f);
             Assert.False(p.equipments[0].GetReloading());
+            p.energy = 12;
+            Game.Tap("Equipment0");
+            Assert.Equal(new[] { 200f, 12f }, new[] { p.hp, p.energy });
+            Assert.False(p.equipments[0].GetReloading());
 
             p.energy = 300;
             p.shelter = 0;

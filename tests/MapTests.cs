@@ -95,8 +95,11 @@ namespace Welnolor.Stars.Tests
             Engine.Run(0.2f);
             Game.Tap("Interact");
             Engine.Frame();
+            Game.Tap("Interact");
+            Engine.Run(0.5f);
             Assert.Equal(40, Global.money);
             Assert.True(money == null);
+            Assert.False(InteractionButton.current.img.gameObject.activeInHierarchy);
 
             Box weapon = Object.Instantiate(prefab, new Vector3(20, -2, 0), Quaternion.identity).GetComponent<Box>();
             weapon.SetItem(Item.GetItem(ItemType.L2, p));
@@ -105,8 +108,14 @@ namespace Welnolor.Stars.Tests
             Engine.Frame();
             Assert.Equal("光棱 MK2", p.turret.GetWeapon().Hname);
             Assert.Same(p.turret.GetWeapon(), p.GetWeapon(0));
-            Assert.Equal("机炮 MK1", All<Box>("Box(Clone)(Clone)").Single().item.Hname);
+            Box dropped = All<Box>("Box(Clone)(Clone)").Single();
+            Assert.Equal("机炮 MK1", dropped.item.Hname);
             Assert.True(weapon == null);
+            Engine.Run(0.5f);
+            Game.Tap("Interact");
+            Engine.Frame();
+            Assert.Equal("机炮 MK1", p.turret.GetWeapon().Hname);
+            Assert.True(dropped == null);
 
             Fly(p, new Vector3(40, 0, 0));
             Box part = Object.Instantiate(prefab, new Vector3(40, -2, 0), Quaternion.identity).GetComponent<Box>();
@@ -120,7 +129,10 @@ namespace Welnolor.Stars.Tests
             Assert.Same(part.item, p.equipments[1]);
             Assert.False(p.isEditingEquipment);
             Assert.True(part == null);
-            Assert.Contains(All<Box>("Box(Clone)"), b => b.item is Rescuer1);
+            Engine.Run(0.5f);
+            Game.Tap("Interact");
+            Assert.True(p.isEditingEquipment);
+            Assert.IsType<Rescuer1>(Global.change.item);
         }
 
         [Fact]

@@ -94,8 +94,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame of 0.02 s: a pending scene load, Start, the fixed step, Update, then the
-        /// destructions asked for. A coroutine resumes after the Update or fixed step it waits for.
+        /// One frame of 0.02 s: a pending scene load, the destructions asked for between frames,
+        /// Start, the fixed step, Update, then the destructions asked for. A coroutine resumes
+        /// after the Update or fixed step it waits for.
         /// </summary>
         public static void Frame()
         {
@@ -114,6 +115,7 @@ namespace UnityEngine
             time += 0.02 * timeScale;
             realtime += 0.02;
 
+            Sweep();
             StartPending();
             if (timeScale > 0)
             {
@@ -127,6 +129,15 @@ namespace UnityEngine
             Broadcast("Update");
             Resume(false);
 
+            Sweep();
+        }
+
+        /// <summary>
+        /// The destructions asked for so far go now: at the frame's end, and at the next frame's
+        /// beginning for those a touch asked for between frames.
+        /// </summary>
+        static void Sweep()
+        {
             while (doomed.Count > 0)
             {
                 Object[] batch = doomed.ToArray();
@@ -137,11 +148,11 @@ namespace UnityEngine
 
         static void Load(string name)
         {
+            Physics2D.contacts.Clear();
             foreach (GameObject g in objects.ToArray())
             {
                 if (!g.IsAsset && g.transform.parent is null) DestroyNow(g);
             }
-            Physics2D.contacts.Clear();
             sceneName = name;
             if (!scenes.TryGetValue(name, out Action build))
             {
@@ -331,6 +342,7 @@ namespace UnityEngine
             {
                 parts.Add((Component)obj);
             }
+            Physics2D.Leave(parts);
             foreach (Component c in parts)
             {
                 if (c is MonoBehaviour b && b.awoken) Send(b, "OnDestroy");

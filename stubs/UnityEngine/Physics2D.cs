@@ -109,6 +109,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Colliders about to be destroyed leave their contacts now, while the scripts of both
+        /// sides are still there to get OnTriggerExit2D.
+        /// </summary>
+        internal static void Leave(List<Component> parts)
+        {
+            foreach (KeyValuePair<(int, int), (Collider2D a, Collider2D b)> pair in contacts.Where(p => parts.Contains(p.Value.Item1) || parts.Contains(p.Value.Item2)).ToList())
+            {
+                contacts.Remove(pair.Key);
+                Tell(pair.Value.a, pair.Value.b, "OnTriggerExit2D");
+                Tell(pair.Value.b, pair.Value.a, "OnTriggerExit2D");
+            }
+        }
+
         static void Tell(Collider2D self, Collider2D other, string message)
         {
             if (!self.gameObject || !self.gameObject.activeInHierarchy) return;
