@@ -11,7 +11,7 @@ namespace Welnolor.Stars {
                 return;
             base.OnUse();
             ani.Play("AR_Effect");
-            ship.hp += quantity;
+            ship.SetHp(ship.hp + quantity);
             isReloading = true;
             coolDown = speed;
             // Equipment is not a MonoBehaviour, so it borrows the ship to run its cooldown

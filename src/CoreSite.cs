@@ -58,7 +58,7 @@ namespace Welnolor.Stars {
             // again a second later.
             while(coreItem.hp > 0) {
                 yield return new WaitForSeconds(1);
-                if(EnemyManager.GetEnemies().Count < limit) {
+                if(coreItem.hp > 0 && EnemyManager.GetEnemies().Count < limit) {
                     foreach (EnemySpawnInfo enemySpawnInfo in enemies) {
                         for (int i = 0; i < enemySpawnInfo.count; i++) {
                             Enemy e = Instantiate(enemySpawnInfo.prefab, transform.position + (Vector3)GetRandomPos(), Quaternion.identity).GetComponent<Enemy>();

@@ -37,7 +37,7 @@ namespace Welnolor.Stars {
         }
 
         public static void ReleaseAll() {
-            for (int i = 0; i < 7; i++) {
+            for (int i = 0; i < isEmpty.Length; i++) {
                 isEmpty[i] = true;
             }
         }

@@ -96,7 +96,7 @@ namespace Welnolor.Stars {
         /// 保持显示转角不变
         /// </summary>
         public void KeepDisplay() {
-            r.transform.rotation = new Quaternion(0, 0, -ship.transform.rotation.z, 0);
+            r.transform.localRotation = new Quaternion(0, 0, -ship.transform.rotation.z, ship.transform.rotation.w);
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace Welnolor.Stars
 
             // After a long press the next click is swallowed, which keeps the name popup from also
             // using the item.
-            if(flag  && dragTime > 1)
+            if(flag  && dragTime > 1 && e != null)
             {
                 Player.current.floatText.ShowText(e.Hname, 1);
                 flag = false;
@@ -81,7 +81,7 @@ namespace Welnolor.Stars
                 return;
             }
 
-            if (e == null)
+            if (e == null && !p.isEditingEquipment)
                 return;
 
 

@@ -96,7 +96,7 @@ namespace Welnolor.Stars
                     clip = spaceship.GetEnergy() / cost >= clipSize ? clipSize : Mathf.Floor(spaceship.GetEnergy() / cost);
                     // The unfilled slots are kept so GetState measures against the partial clip.
                     // For example, 25 - 16 = 9.
-                    if (!(spaceship.GetEnergy() / cost >= clipSize)) unusedClip = clipSize - Mathf.Floor(spaceship.GetEnergy() / cost);
+                    unusedClip = spaceship.GetEnergy() / cost >= clipSize ? 0 : clipSize - Mathf.Floor(spaceship.GetEnergy() / cost);
 
                     // Pays for exactly the rounds loaded. The ship's shoot loop feeds the reload
                     // time, as it does for the other weapons.
@@ -112,7 +112,7 @@ namespace Welnolor.Stars
             // While reloading this shows the elapsed fraction of reloadSpeed. Otherwise it shows
             // the rounds left out of the rounds actually loaded.
             if (isReloading) return (reloadSpeed - coolDown) / reloadSpeed;
-            else return clip / (clipSize - unusedClip);
+            else return unusedClip == clipSize ? 0 : clip / (clipSize - unusedClip);
         }
     }
 }

@@ -16,9 +16,9 @@ namespace Welnolor.Stars
         {
             base.Start();
             StartCoroutine(SpawnBehavior());
-            // This does not stop the ShootBehavior that base.Start launched, because StopCoroutine
-            // is given a fresh enumerator. Firing per turret is done by ShootBehavior2.
-            StopCoroutine(ShootBehavior());
+            // Stops the ShootBehavior that base.Start launched. Firing per turret is done by
+            // ShootBehavior2.
+            StopCoroutine(shootRoutine);
             // Needs at least five turrets and five weapon types.
             SetTWeapon(0, weapons[0]);
             SetTWeapon(1, weapons[1]);

@@ -110,9 +110,7 @@ namespace Welnolor.Stars {
                     RefreshSites();
                     // The refresh has already run just above.
                     return;
-                } else {
-                    if (starGateSite == null)
-                        return;
+                } else if (site is CombatSite && starGateSite != null) {
                     // The gate ignores minDis and can land anywhere inside size.
                     StarGateSite starSite = Instantiate(starGateSite, new Vector3(Random.Range(-size.x / 2, size.x / 2), Random.Range(-size.y / 2, size.y / 2), 0), Quaternion.identity).GetComponent<StarGateSite>();
                     sites.Add(starSite);
@@ -156,6 +154,9 @@ namespace Welnolor.Stars {
                 if (Vector3.Distance(s.transform.position, v) < minDis) {
                     return GetProperLocation(count + 1);
                 }
+            }
+            if (Vector3.Distance(v, Vector3.zero) < minDis) {
+                return GetProperLocation(count + 1);
             }
             return v;
         }

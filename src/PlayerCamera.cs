@@ -23,10 +23,9 @@ namespace Welnolor.Stars
             while(true)
             {
                 yield return 0;
-                // cameraTrack is read before the null check, so a destroyed player throws here.
-                if(target.cameraTrack)
+                if (target != null)
                 {
-                    if (target != null)
+                    if(target.cameraTrack)
                     {
                         transform.position = target.transform.position + location;
                     }

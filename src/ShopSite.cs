@@ -64,7 +64,7 @@ namespace Welnolor.Stars {
         /// Keeps drawing until an index not already in list comes up, so no offer repeats.
         /// </summary>
         private int FindNumber() {
-            int number = Random.Range(0, count + 1);
+            int number = Random.Range(0, items.Length);
             if (!list.Contains(number)) {
                 list.Add(number);
                 return number;

@@ -18,6 +18,7 @@ namespace Welnolor.Stars
         public ShipTurret turret;
         public Equipment[] equipments;
         public int equipmentCount;
+        protected IEnumerator shootRoutine;
 
         protected override void Start()
         {
@@ -145,7 +146,7 @@ namespace Welnolor.Stars
             base.OnContinue();
             StartCoroutine(RegainEnergy());
             StartCoroutine(KeepEffectsInPlace());
-            StartCoroutine(ShootBehavior());
+            StartCoroutine(shootRoutine = ShootBehavior());
             StartCoroutine(TurnBehavior());
             StartCoroutine(Movement());
             StartCoroutine(EquipmentBehavior());

@@ -40,7 +40,7 @@ namespace Welnolor.Stars
             src.clip = clips[0];
             src.Play();
 
-            while(Mathf.Abs(player.transform.eulerAngles.z - transform.eulerAngles.z) > relaxAngle)
+            while(Mathf.Abs(GetAngle(player.transform.eulerAngles.z - transform.eulerAngles.z)) > relaxAngle)
             {
                 yield return 0;
                 player.RotateTo(GetAngle(transform.eulerAngles.z));

@@ -177,6 +177,14 @@ namespace Welnolor.Stars.Tests
             Assert.Equal("纳米修复器 MK1", p.floatText.GetComponent<TextMesh>().text);
             Assert.Equal(200, p.hp);
             Assert.False(p.equipments[0].GetReloading());
+            p.hp = 450;
+            p.energy = 300;
+            Game.Tap("Equipment0");
+            Assert.Equal(p.maxHp, p.hp);
+
+            p.transform.rotation = Quaternion.AngleAxis(90, Vector3.forward);
+            Engine.Frame();
+            Assert.True(Mathf.Abs(p.transform.Find("Effects").Find("EquipmentEffect").rotation.z) < 0.001f);
         }
 
         [Fact]
@@ -217,6 +225,12 @@ namespace Welnolor.Stars.Tests
             p.hp = p.maxHp = 100000;
             GameObject prefab = MapManager.current.coreSite.GetComponent<CoreSite>().enemies[0].prefab;
             Large_Dummy l = Object.Instantiate(prefab, new Vector3(0, 12, 0), Quaternion.identity).GetComponent<Large_Dummy>();
+            Engine.Frame();
+            IReloadable bomber = (IReloadable)l.turrets[2].GetWeapon();
+            while (!bomber.GetReloading()) Engine.Frame();
+            int reloading = 0;
+            for (; bomber.GetReloading(); reloading++) Engine.Frame();
+            Assert.InRange(reloading * 0.02f, 0.95f, 1.05f);
             bool[] fired = new bool[5];
             for (int i = 0; i < 550; i++)
             {
@@ -266,6 +280,12 @@ namespace Welnolor.Stars.Tests
             gun.OnReload(gun.reloadSpeed);
             gun.OnUse();
             Assert.Equal(15f / 16, gun.GetState());
+            gun.clip = 0;
+            p.energy = 300;
+            while (!gun.isReloading) gun.OnUse();
+            gun.OnReload(gun.reloadSpeed);
+            gun.OnUse();
+            Assert.Equal(24f / 25, gun.GetState());
         }
 
         [Fact]

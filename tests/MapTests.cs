@@ -133,6 +133,12 @@ namespace Welnolor.Stars.Tests
             Game.Tap("Interact");
             Assert.True(p.isEditingEquipment);
             Assert.IsType<Rescuer1>(Global.change.item);
+            p.equipments[0] = null;
+            Program.Hold(Program.Find("Equipment0"));
+            Engine.Run(1.1f);
+            Program.Release(Program.Find("Equipment0"));
+            Assert.IsType<Rescuer1>(p.equipments[0]);
+            Assert.Empty(Engine.Errors);
         }
 
         [Fact]
@@ -145,6 +151,10 @@ namespace Welnolor.Stars.Tests
             Assert.Equal(site.count, shops.Select(s => s.item.item).Distinct().Count());
             Assert.All(shops, s => Assert.InRange(s.item.money, s.item.minMoney, s.item.maxMoney));
             Assert.Equal(site.devide, shops[1].transform.position.x - shops[0].transform.position.x);
+            ShopSite every = Object.Instantiate(site.gameObject, Vector3.up * 20, Quaternion.identity).GetComponent<ShopSite>();
+            every.count = site.items.Length;
+            Engine.Frame();
+            Assert.Equal(site.items.Select(i => i.item).OrderBy(i => i), All<Shop>("Shop(Clone)").Skip(site.count).Select(s => s.item.item).OrderBy(i => i));
 
             Global.money = 1000;
             Fly(p, shops[1].transform.position);
@@ -199,7 +209,7 @@ namespace Welnolor.Stars.Tests
             gate.GetComponent<StarGateSite>().SetTargetScene(map.nextScene);
             Game.Tap("Weapon");
             Weapon laser = p.turret.GetWeapon();
-            p.transform.rotation = Quaternion.AngleAxis(90, Vector3.forward);
+            p.transform.rotation = Quaternion.AngleAxis(-90, Vector3.forward);
             p.hp = 321;
             Fly(p, new Vector3(50, 0, 0));
             Game.Tap("Interact");
