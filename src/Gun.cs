@@ -96,7 +96,7 @@ namespace Welnolor.Stars
                     clip = spaceship.GetEnergy() / cost >= clipSize ? clipSize : Mathf.Floor(spaceship.GetEnergy() / cost);
                     // The unfilled slots are kept so GetState measures against the partial clip.
                     // For example, 25 - 16 = 9.
-                    unusedClip = spaceship.GetEnergy() / cost >= clipSize ? 0 : clipSize - Mathf.Floor(spaceship.GetEnergy() / cost);
+                    unusedClip = clipSize - clip;
 
                     // Pays for exactly the rounds loaded. The ship's shoot loop feeds the reload
                     // time, as it does for the other weapons.
