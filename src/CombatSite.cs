@@ -94,7 +94,7 @@ namespace Welnolor.Stars {
         protected Vector2 GetRandomPos() {
             // Int Random.Range excludes the max, so the case is 0 or 1 and x is -100 or 0; the
             // enemy starts 100 above or below the site.
-            switch (Mathf.FloorToInt(Random.Range(0, 2))) {
+            switch (Random.Range(0, 2)) {
                 case 0:
                     return new Vector2(100 * Random.Range(-1, 1), 100);
                 case 1:

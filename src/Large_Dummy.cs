@@ -98,7 +98,7 @@ namespace Welnolor.Stars
                 yield return new WaitForSeconds(spawnTime);
                 // Spawns a random prefab at spawnPos in this ship's local space, every spawnTime
                 // seconds while it is alive.
-                Instantiate(spawns[(int)Mathf.Floor(UnityEngine.Random.Range(0, spawns.Length))],transform.TransformPoint(spawnPos),Quaternion.identity);
+                Instantiate(spawns[UnityEngine.Random.Range(0, spawns.Length)],transform.TransformPoint(spawnPos),Quaternion.identity);
 
             }
         }

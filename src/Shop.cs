@@ -13,7 +13,7 @@ namespace Welnolor.Stars
         {
             base.Start();
             // The price is rolled once per shop, floored within minMoney..maxMoney.
-            item.money = (int)Mathf.Floor(Random.Range(item.minMoney, item.maxMoney));
+            item.money = Mathf.Floor(Random.Range(item.minMoney, item.maxMoney));
             real = Item.GetItem(item.item, player);
         }
 
