@@ -6,10 +6,9 @@ namespace Welnolor.Stars {
         /// <summary>
         /// Adds quantity to the ship's hp, then starts the cooldown.
         /// </summary>
-        public override void OnUse() {
-            if (isReloading || ship.energy < cost)
-                return;
-            base.OnUse();
+        public override bool OnUse() {
+            if (!base.OnUse())
+                return false;
             ani.Play("AR_Effect");
             ship.SetHp(ship.hp + quantity);
             isReloading = true;
@@ -17,6 +16,7 @@ namespace Welnolor.Stars {
             // Equipment is not a MonoBehaviour, so it borrows the ship to run its cooldown
             // coroutine.
             ship.StartCoroutine(ship.ReloadItem(this));
+            return true;
         }
     }
 }

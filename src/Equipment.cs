@@ -45,15 +45,16 @@ namespace Welnolor.Stars {
 
         /// <summary>
         /// Does nothing while cooling down or when energy is below cost; otherwise it shows the
-        /// effect sprite and pays the cost.
+        /// effect sprite and pays the cost. Returns whether it was used.
         /// </summary>
-        public virtual void OnUse() {
+        public virtual bool OnUse() {
             if (isReloading)
-                return;
+                return false;
             if (ship.energy < cost)
-                return;
+                return false;
             r.sprite = effectImg;
             ship.energy -= cost;
+            return true;
         }
 
         /// <summary>
